@@ -1,0 +1,12 @@
+using UnityEngine;
+
+public class BedroomManager : MonoBehaviour
+{
+    void Start()
+    {
+    }
+
+    void Update()
+    {
+    }
+}
