@@ -9,7 +9,7 @@ public class InputManager : MonoBehaviour
 {
     [SerializeField] private bool isOnCinematicCheck;
     [SerializeField] private bool isGamePausedCheck;
-    public r_playerModel model;
+    public PlayerMovement model;
     public Vector2 movement;
     public float xAxis;
     public float zAxis;

@@ -5,7 +5,7 @@ using UnityEngine;
 /// </summary>
 public class PlayerAnimator : MonoBehaviour
 {
-    [SerializeField] private r_playerModel _playerMovement;
+    [SerializeField] private PlayerMovement _playerMovement;
     [SerializeField] private Animator _animator;
 
     public PickUp myPickUp;

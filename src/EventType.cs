@@ -1,0 +1,15 @@
+/// <summary>
+/// Game events raised through EventManager.
+/// </summary>
+public enum EventType
+{
+    Action,
+    Hear,
+    Pause,
+    Restart,
+    PuzzleOK,
+    StartGame,
+    ExitGame,
+    LockCursor,
+    UnlockCursor
+}

@@ -1,0 +1,61 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+// Plays the example's scenes as a player would: by name, with typed commands, reading the log.
+public static class Game
+{
+    public static readonly List<string> Log = new List<string>();
+
+    static Game()
+    {
+        Scenes.Register();
+        Application.logMessageReceived += (message, stack, type) => Log.Add(message);
+    }
+
+    // Starts a scene as a fresh run of the game would.
+    public static void Load(string scene)
+    {
+        foreach (KeyCode key in Enum.GetValues(typeof(KeyCode)))
+        {
+            Input.SetKey(key, false);
+        }
+        EventManager._events.Clear();
+        InputManager.isOnCinematic = true;
+        InputManager.isGamePaused = false;
+        Program.Load(scene);
+        Host.Frame();
+        Log.Clear();
+    }
+
+    public static void Play(params string[] commands)
+    {
+        foreach (string command in commands)
+        {
+            Program.Run(command);
+        }
+    }
+
+    public static GameObject Find(string name) => Host.Objects.First(o => o.name == name);
+
+    public static T Get<T>(string name) => Find(name).GetComponent<T>();
+
+    // Reads a field the inspector shows, public or not.
+    public static T Field<T>(object target, string name)
+    {
+        for (Type t = target.GetType(); t != null; t = t.BaseType)
+        {
+            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
+            if (f != null)
+            {
+                return (T)f.GetValue(target);
+            }
+        }
+        throw new MissingFieldException(target.GetType().Name, name);
+    }
+}
