@@ -20,10 +20,11 @@ public static class Program
         }
     }
 
-    // Loads the scene at the end of one frame, as a load from a script does.
+    // Loads the scene at the end of one frame, as a load from a script does, and plays its first frame.
     public static void Load(string scene)
     {
         SceneManager.LoadScene(scene);
+        Host.Frame();
         Host.Frame();
     }
 
@@ -57,6 +58,7 @@ public static class Program
                 Input.SetKey(key, true);
                 Host.Frame();
                 Input.SetKey(key, false);
+                Host.Frame();
                 break;
             case "wait":
                 Host.Wait(Number(w, 1));
@@ -188,7 +190,7 @@ public static class Program
 
     static void Describe(List<string> parts, string name, Type type, object value)
     {
-        if (type.IsPrimitive || type.IsEnum || type == typeof(string) || type == typeof(Vector3) || type == typeof(Vector2) || type == typeof(Color) || type == typeof(LayerMask) || type == typeof(FMODUnity.EventReference) || type == typeof(FMOD.Studio.EventInstance))
+        if (type.IsValueType || type == typeof(string))
         {
             parts.Add($"{name}={value}");
         }

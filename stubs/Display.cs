@@ -320,6 +320,11 @@ namespace Cinemachine
 
         public Style m_Style;
         public float m_Time;
+
+        public override string ToString()
+        {
+            return $"{m_Style} {m_Time}s";
+        }
     }
 
     public class CinemachineBrain : MonoBehaviour

@@ -204,7 +204,7 @@ namespace UnityEngine
             {
                 wrapped += 360f;
             }
-            return wrapped >= 359.9999f ? 0f : wrapped;
+            return wrapped >= 359.9999f ? 0f : wrapped + 0f;
         }
 
         public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)

@@ -29,7 +29,6 @@ public static class Game
         InputManager.isOnCinematic = true;
         InputManager.isGamePaused = false;
         Program.Load(scene);
-        Host.Frame();
         Log.Clear();
     }
 
