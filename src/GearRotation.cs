@@ -55,10 +55,8 @@ public class GearRotation : MonoBehaviour
                 float newY = Mathf.MoveTowardsAngle(transform.eulerAngles.y, targetRotationY, rotationSpeed * Time.deltaTime);
                 transform.eulerAngles = new Vector3(transform.eulerAngles.x, newY, transform.eulerAngles.z);
 
-                // This compares raw angles while eulerAngles wraps to 0 to 360 and the target
-                // keeps growing, so after the target passes 360 this check may never hold and the
-                // gear stops cycling.
-                if (Mathf.Abs(newY - targetRotationY) < 0.01f)
+                // Compared as angles, since eulerAngles wraps while the target keeps growing.
+                if (Mathf.Abs(Mathf.DeltaAngle(newY, targetRotationY)) < 0.01f)
                 {
                     isRotating = false;
                     currentRotationCount++;

@@ -28,7 +28,7 @@ public class Puzzle1Manager : MonoBehaviour
 
     private void OnTriggerEnter(Collider other)
     {
-        if (other.CompareTag("Player"))
+        if (CompareTag("Player"))
         {
             if (other.gameObject.CompareTag("ElectricityEmitter"))
             {
@@ -51,7 +51,7 @@ public class Puzzle1Manager : MonoBehaviour
 
     private void OnTriggerExit(Collider other)
     {
-        if (other.CompareTag("Player"))
+        if (CompareTag("Player"))
         {
             if (other.gameObject.CompareTag("ElectricityEmitter"))
             {

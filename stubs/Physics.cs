@@ -62,8 +62,6 @@ namespace UnityEngine
     {
         public Vector3 velocity;
         public bool isKinematic;
-        public bool useGravity = true;
-        public float mass = 1f;
         Vector3 pendingVelocityChange;
 
         public Vector3 position
@@ -72,24 +70,10 @@ namespace UnityEngine
             set { transform.position = value; }
         }
 
-        // Forces are applied in the next physics step.
+        // Forces are applied in the next physics step; only VelocityChange is needed here.
         public void AddForce(Vector3 force, ForceMode mode)
         {
-            switch (mode)
-            {
-                case ForceMode.VelocityChange:
-                    pendingVelocityChange += force;
-                    break;
-                case ForceMode.Impulse:
-                    pendingVelocityChange += force / mass;
-                    break;
-                case ForceMode.Acceleration:
-                    pendingVelocityChange += force * Time.fixedDeltaTime;
-                    break;
-                default:
-                    pendingVelocityChange += force * Time.fixedDeltaTime / mass;
-                    break;
-            }
+            pendingVelocityChange += force;
         }
 
         public void MovePosition(Vector3 target)
@@ -106,10 +90,7 @@ namespace UnityEngine
             }
             velocity += pendingVelocityChange;
             pendingVelocityChange = Vector3.zero;
-            if (useGravity)
-            {
-                velocity.y -= 9.81f * Time.fixedDeltaTime;
-            }
+            velocity.y -= 9.81f * Time.fixedDeltaTime;
             transform.position += velocity * Time.fixedDeltaTime;
             Collider box = gameObject.GetComponent<Collider>();
             bool landed = box != null ? box.RestOnFloor(transform) : RestPivot();
@@ -142,7 +123,6 @@ namespace UnityEngine
     public static class Physics
     {
         public const int AllLayers = -1;
-        public const int DefaultRaycastLayers = ~(1 << 2);
 
         static HashSet<(Collider, Collider)> touching = new HashSet<(Collider, Collider)>();
 
