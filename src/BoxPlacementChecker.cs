@@ -18,9 +18,8 @@ public class BoxPlacementChecker : MonoBehaviour
     void Update()
     {
 
-        // Checked every frame, so while both boxes stay placed the target moves 4 units further
-        // and the trigger fires again each frame.
-        if (CheckBoxPosition(box1, target1) && CheckBoxPosition(box2, target2))
+        // Fires once: isDone stops the move and trigger from repeating while the boxes stay placed.
+        if (!isDone && CheckBoxPosition(box1, target1) && CheckBoxPosition(box2, target2))
         {
             Debug.Log("done");
             isDone = true;
