@@ -88,7 +88,7 @@ public class MenuTests
         Game.Play("wait 3.2", "move Ball 9 0 9", "press R", "wait 0.02");
         Assert.Equal(1, Game.Log.Count(l => l == "Loaded scene Bedroom"));
         Assert.Equal(start, Game.Find("Ball").transform.position);
-        Assert.Equal(1, EventManager._events[EventType.Restart].GetInvocationList().Length);
+        Assert.Single(EventManager._events[EventType.Restart].GetInvocationList());
     }
 
     [Fact]
