@@ -52,7 +52,6 @@ namespace UnityEngine
         public void SetFloatArray(string propertyName, float[] values) => floatArrays[propertyName] = (float[])values.Clone();
         public void SetInt(string propertyName, int value) => ints[propertyName] = value;
         public float[] GetFloatArray(string propertyName) => floatArrays.TryGetValue(propertyName, out float[] values) ? values : null;
-        public int GetInt(string propertyName) => ints.TryGetValue(propertyName, out int value) ? value : 0;
 
         public override string ToString()
         {
