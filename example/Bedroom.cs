@@ -119,12 +119,5 @@ public static partial class Scenes
             prompt.AddComponent<CanvasGroup>();
             return prompt;
         }
-
-        static GameObject Zone(string name, Vector3 position)
-        {
-            GameObject zone = Make(name, position);
-            Box(zone, new Vector3(2, 2, 2), true);
-            return zone;
-        }
     }
 }

@@ -38,12 +38,10 @@ public static partial class Scenes
         doll.AddComponent<Animator>();
         MuniequitoAnimator muniequito = doll.AddComponent<MuniequitoAnimator>();
         Set(muniequito, "_listeningPoint", Make("ListeningPoint", new Vector3(8, 1.5f, 3), doll.transform).transform);
-        GameObject dollZone = Make("MuniequitoZone", new Vector3(5, 0, -4));
-        Box(dollZone, new Vector3(2, 2, 2), true);
+        GameObject dollZone = Zone("MuniequitoZone", new Vector3(5, 0, -4));
         dollZone.AddComponent<RotateMuniequito>().muniequito = muniequito;
 
-        GameObject fuse = Make("Fuse", new Vector3(8, 0, 0));
-        Box(fuse, new Vector3(2, 2, 2), true);
+        GameObject fuse = Zone("Fuse", new Vector3(8, 0, 0));
         PuzzleFuse puzzle = fuse.AddComponent<PuzzleFuse>();
         puzzle.muniequito = muniequito;
         puzzle._machineSound = machine;
@@ -54,8 +52,7 @@ public static partial class Scenes
         Make("MiniGear", new Vector3(-3, 2, 10)).AddComponent<MiniGearSounds>();
         Make("Roll", new Vector3(4, 1, 10)).AddComponent<RotatingRoll>();
 
-        GameObject exit = Make("Exit", new Vector3(0, 0, 10));
-        Box(exit, new Vector3(2, 2, 2), true);
+        GameObject exit = Zone("Exit", new Vector3(0, 0, 10));
         Set(exit.AddComponent<NextLevel>(), "cinematicTimeline", Director("ExitCinematic", 2, exit.transform));
 
         GameObject timer = Make("Timer", Vector3.zero);
@@ -68,9 +65,8 @@ public static partial class Scenes
 
     static void Clue<T>(string name, string tag, float x) where T : Component
     {
-        GameObject zone = Make(name, new Vector3(x, 0, -8));
+        GameObject zone = Zone(name, new Vector3(x, 0, -8));
         zone.tag = tag;
-        Box(zone, new Vector3(2, 2, 2), true);
         zone.AddComponent<T>();
     }
 }
