@@ -17,13 +17,12 @@ public class CameraCullingMaskSwitcher : MonoBehaviour
 
     private void Update()
     {
-        // The wall camera takes priority when both are active; if neither is, the last mask stays
-        // in place.
-        if (camWithWall.isActiveAndEnabled)
+        // The live camera's mask is used; if neither is live, the last mask stays in place.
+        if (CinemachineCore.Instance.IsLive(camWithWall))
         {
             mainCamera.cullingMask = maskWithWall;
         }
-        else if (camWithoutWall.isActiveAndEnabled)
+        else if (CinemachineCore.Instance.IsLive(camWithoutWall))
         {
             mainCamera.cullingMask = maskWithoutWall;
         }

@@ -24,12 +24,11 @@ public class CountdownTimer : MonoBehaviour
         {
             if (timeRemaining > 0)
             {
-                timeRemaining -= Time.deltaTime;
+                timeRemaining = Mathf.Max(0, timeRemaining - Time.deltaTime);
                 UpdateTimerUI();
             }
             else
             {
-                // Clamped so the display does not show a negative value.
                 timeRemaining = 0;
                 timerIsRunning = false;
                 LoadLoseScene();
@@ -51,5 +50,6 @@ public class CountdownTimer : MonoBehaviour
     {
         // The scene must be named exactly this and be added to the build settings.
         SceneManager.LoadScene("LoseScreen");
+        EventManager._events.Clear();
     }
 }

@@ -61,6 +61,7 @@ public class DoorInteraction : MonoBehaviour
     private void ChangeScene()
     {
         SceneManager.LoadScene(_sceneToLoad);
+        EventManager._events.Clear();
     }
 
     public void ShowMessage(string message)

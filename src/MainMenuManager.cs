@@ -6,6 +6,7 @@ public class MainMenuManager : MonoBehaviour
     public void LoadScene(string sceneName)
     {
         SceneManager.LoadScene(sceneName);
+        EventManager._events.Clear();
     }
 
     public void QuitGame()

@@ -117,6 +117,7 @@ public class PlatePuzzle : MonoBehaviour
             Debug.Log("PlatePuzzle: Puzzle timeline finished. Loading winscene.");
             // Scene name must be listed in the build settings.
             SceneManager.LoadScene("WinScreen");
+            EventManager._events.Clear();
         }
     }
 

@@ -34,8 +34,10 @@ public class PlayerMovement : MonoBehaviour
     {
 
         CinemachineVirtualCameraBase activeCamera = cinemachineBrain.ActiveVirtualCamera as CinemachineVirtualCameraBase;
-        float horizontal = Input.GetAxisRaw("Horizontal");
-        float vertical = Input.GetAxisRaw("Vertical");
+        // Paused or in a cinematic, the axes read 0, as InputManager blocks the rest of the input.
+        bool inputLocked = InputManager.isGamePaused || InputManager.isOnCinematic;
+        float horizontal = inputLocked ? 0 : Input.GetAxisRaw("Horizontal");
+        float vertical = inputLocked ? 0 : Input.GetAxisRaw("Vertical");
 
         if (horizontal != 0 || vertical != 0)
         {

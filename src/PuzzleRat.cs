@@ -42,10 +42,9 @@ public class PuzzleRat : MonoBehaviour
                 StartCoroutine(RatEatsPoison());
             }
         }
-
-        // Requires an Identify component on every placed object; poison can be flagged here as
-        // well as by layer.
-        if(placedObject.GetComponent<Identify>().IsPoison)
+        // Requires an Identify component on objects of neither layer; poison flagged here or by
+        // layer starts one coroutine.
+        else if(placedObject.GetComponent<Identify>().IsPoison)
         {
             if (ratSpawned && currentRat != null)
             {
@@ -73,6 +72,11 @@ public class PuzzleRat : MonoBehaviour
     private IEnumerator RatMovesToCheese()
     {
         yield return MoveRatToPosition(eatingSpot.position);
+        // A rat poisoned on its way never reaches the cheese.
+        if (currentRat == null)
+        {
+            yield break;
+        }
         Debug.Log("PuzzleRat: Rat has reached the cheese and eaten it.");
 
         // The eating sound object is switched on and left running until the rat dies.

@@ -350,4 +350,23 @@ namespace Cinemachine
             }
         }
     }
+
+    public class CinemachineCore
+    {
+        public static CinemachineCore Instance { get; } = new CinemachineCore();
+
+        // Live: the camera that an active, enabled brain has active.
+        public bool IsLive(CinemachineVirtualCameraBase camera)
+        {
+            foreach (GameObject o in Host.Objects)
+            {
+                CinemachineBrain brain = o.GetComponent<CinemachineBrain>();
+                if (brain != null && brain.isActiveAndEnabled && brain.ActiveVirtualCamera == camera)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+    }
 }

@@ -39,8 +39,12 @@ public class BedroomTests
     [Fact]
     public void WalkGoesAlongTheLiveCameraAtMoveSpeed()
     {
-        Game.Play("wait 3", "down W", "wait 1", "up W", "wait 0.1");
-        Near(Flat("CamWall") * 5, At("Player"));
+        // W during the intro and while paused leaves the player where it was.
+        Vector3 start = At("Player");
+        Game.Play("down W", "wait 1", "up W", "wait 2", "press Escape", "down W", "wait 1", "up W");
+        Near(start, At("Player"));
+        Game.Play("press Escape", "down W", "wait 1", "up W", "wait 0.1");
+        Near(start + Flat("CamWall") * 5, At("Player"));
         Assert.Contains("Animator Player: SetBool isWalking True", Game.Log);
         Assert.False(Game.Get<Animator>("Player").GetBool("isWalking"));
     }
@@ -117,6 +121,8 @@ public class BedroomTests
         Assert.Equal("Bedroom", SceneManager.GetActiveScene().name);
         Game.Play("press Mouse0");
         Assert.Equal("BUILD_PUZZLE1", SceneManager.GetActiveScene().name);
+        Game.Play("press Escape");
+        Assert.True(Active("VolumeMenu"));
     }
 
     [Fact]
@@ -189,15 +195,12 @@ public class BedroomTests
         Assert.Equal(distance, dof.focusDistance.value, 3);
         Assert.Equal(2, dof.aperture.value);
         Assert.Equal(120, dof.focalLength.value);
-        // The script asks whether CamWall is enabled, not whether it is live.
-        Assert.Equal(-1, main.cullingMask);
+        Assert.Equal(~(1 << 6), main.cullingMask);
         Game.Play("move Player 0 0 0", "wait 0.1");
         Assert.Equal(0, noWall.Priority);
         Assert.Equal(5, dof.aperture.value);
         Assert.Equal(300, dof.focalLength.value);
-        Game.Get<CinemachineVirtualCamera>("CamWall").enabled = false;
-        Game.Play("wait 0.1");
-        Assert.Equal(~(1 << 6), main.cullingMask);
+        Assert.Equal(-1, main.cullingMask);
     }
 
     [Fact]

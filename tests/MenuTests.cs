@@ -31,9 +31,11 @@ public class MenuTests
     public void SceneButtonsLoadTheMenuAndQuit()
     {
         Game.Load("WinScreen");
-        Game.Play("call Menu LoadScene MainMenu", "wait 0.02");
+        Game.Play("call Menu LoadScene MainMenu", "wait 0.04");
         Assert.Equal("MainMenu", SceneManager.GetActiveScene().name);
         Assert.NotNull(GameObject.Find("MenuCam1"));
+        Assert.Single(EventManager._events[EventType.Pause].GetInvocationList());
+        Assert.Single(EventManager._events[EventType.ExitGame].GetInvocationList());
         Game.Load("LoseScreen");
         Game.Play("call Menu QuitGame");
         Assert.Contains("Application.Quit", Game.Log);

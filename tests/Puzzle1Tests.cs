@@ -115,9 +115,12 @@ public class Puzzle1Tests
         Game.Play("wait 30");
         Assert.Equal("01:29", text.text);
         Game.Play("wait 89.9");
-        Assert.Equal("00:00", text.text);
-        Assert.Equal("BUILD_PUZZLE1", Scene);
-        Game.Play("wait 0.2");
+        // Every frame up to the load, the last one too, shows 00:00.
+        for (int frame = 0; frame < 20 && Scene == "BUILD_PUZZLE1"; frame++)
+        {
+            Assert.Equal("00:00", text.text);
+            Game.Play("wait 0.02");
+        }
         Assert.Equal("LoseScreen", Scene);
     }
 

@@ -162,5 +162,15 @@ public class Puzzle2Tests
         Assert.Contains("FMOD: PlayOneShot event:/RatDie at (9.00, 0.00, 4.00)", Game.Log);
         Assert.False(Game.Find("RatEatingSound").activeSelf);
         NoExceptions();
+
+        // Poison placed while the rat still walks kills it once.
+        Begin();
+        Game.Play(Move(3, -3.9f), "press Space", Move(6, 3.1f), "press Space", "wait 0.6");
+        Game.Play(Move(6, 3.1f), "press Space", Move(3, -3.9f), "press Space", "wait 0.1");
+        Carry("Poison", 6, 4);
+        Game.Play("wait 1");
+        Assert.Single(Host.Objects, o => o.name == "DeadRat(Clone)");
+        Assert.Equal(1, Count("FMOD: PlayOneShot event:/RatDie at (9.00, 0.00, 4.00)"));
+        Assert.False(Game.Find("RatEatingSound").activeSelf);
     }
 }
