@@ -34,7 +34,7 @@ public class ControlTutorial : MonoBehaviour
     }
 
     /// <summary>
-    /// The space bar step is handled in OnTriggerEnter rather than here.
+    /// The space bar step is handled in OnTriggerStay rather than here.
     /// </summary>
     void Update()
     {
@@ -104,14 +104,14 @@ public class ControlTutorial : MonoBehaviour
     }
 
    
-    private void OnTriggerEnter(Collider other)
+    private void OnTriggerStay(Collider other)
     {
         // The layer test builds a bit from the collider's layer and checks it against the mask.
         if (hasMovedWASD && !hasPickedUp && (pickableLayer.value & (1 << other.gameObject.layer)) != 0)
         {
-            // Space only counts if it is pressed in the same frame the pickable enters this
+            // Space counts while it is held in any physics step with the pickable inside this
             // trigger.
-            if (Input.GetKeyDown(KeyCode.Space))
+            if (Input.GetKey(KeyCode.Space))
             {
                 hasPickedUp = true;
                 StartCoroutine(FadeOut(spacebarCanvasGroup, SPACEBARInstructions));

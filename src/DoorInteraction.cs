@@ -9,6 +9,7 @@ public class DoorInteraction : MonoBehaviour
     public float messageDuration = 2f;
 
     private bool isDoorOpen = false;
+    private bool isPlayerInside = false;
 
     public string _sceneToLoad;
 
@@ -21,6 +22,7 @@ public class DoorInteraction : MonoBehaviour
     {
         if (other.CompareTag("Player"))
         {
+            isPlayerInside = true;
             // With no box assigned, the door opens on first contact.
             if (boxInteraction == null || boxInteraction.IsCompleted)
             {
@@ -33,9 +35,10 @@ public class DoorInteraction : MonoBehaviour
         }
     }
 
-    private void OnTriggerStay(Collider other)
+    // The click is read each frame, as physics steps can skip frames.
+    private void Update()
     {
-        if (other.CompareTag("Player") && isDoorOpen)
+        if (isPlayerInside && isDoorOpen)
         {
             // The scene only changes once the door is open, on a click made while the player is
             // inside.
@@ -43,6 +46,14 @@ public class DoorInteraction : MonoBehaviour
             {
                 ChangeScene();
             }
+        }
+    }
+
+    private void OnTriggerExit(Collider other)
+    {
+        if (other.CompareTag("Player"))
+        {
+            isPlayerInside = false;
         }
     }
 

@@ -13,8 +13,7 @@ public class FSM
 
     public void AddState(EnemyStates name, State state)
     {
-        // Only the first state registered under a name gets its fsm link; a replacement state
-        // keeps no link back.
+        // A replacement state under a known name gets its fsm link too.
         if (!_allStates.ContainsKey(name))
         {
             _allStates[name] = state;
@@ -23,6 +22,7 @@ public class FSM
         else
         {
             _allStates[name] = state;
+            state.fsm = this;
         }
     }
 

@@ -39,4 +39,10 @@ public class MuniequitoAnimator : MonoBehaviour
     {
         AudioManager.instance.PlayOneShot(FMODEvents.instance.BodyFall, transform.position);
     }
+
+    private void OnDestroy()
+    {
+        RopeSqueak.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
+        RopeSqueak.release();
+    }
 }

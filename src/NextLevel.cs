@@ -35,7 +35,8 @@ public class NextLevel : MonoBehaviour
         {
             if (cinematicTimeline != null)
             {
-                // Each press adds another handler; the -= below removes only one of them.
+                // Removed first so that repeated presses leave one handler.
+                cinematicTimeline.stopped -= OnCinematicFinished;
                 cinematicTimeline.stopped += OnCinematicFinished;
                 cinematicTimeline.Play();
             }

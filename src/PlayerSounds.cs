@@ -72,8 +72,11 @@ public class PlayerSounds : MonoBehaviour
 
     private void OnDestroy()
     {
-        // Only the footsteps instance is stopped and released here.
+        // Footsteps stop at once; the other sounds are released to finish playing.
         PlayerFootsteps.stop(FMOD.Studio.STOP_MODE.IMMEDIATE);
         PlayerFootsteps.release();
+        PlayerKick.release();
+        PlayerPickUp.release();
+        PlayerLetGo.release();
     }
 }

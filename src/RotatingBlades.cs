@@ -12,7 +12,7 @@ public class RotatingBlades : MonoBehaviour
     {
         if (_isMachineOn)
         {
-            transform.Rotate(0, _rotationSpeed, 0 * Time.deltaTime);
+            transform.Rotate(0, _rotationSpeed * Time.deltaTime, 0);
         }
     }
 }

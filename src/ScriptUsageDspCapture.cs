@@ -162,8 +162,8 @@ public class ScriptUsageDspCapture : MonoBehaviour
                 yPosition *= falloff;
             }
             // Posición calculada con offset horizontal y desfase vertical
-            Vector3 targetPos = targetTransform.position;
-            // Target position is added even though the line uses local space.
+            // The target is taken into this object's space, as the line uses local space.
+            Vector3 targetPos = transform.InverseTransformPoint(targetTransform.position);
             positions[i] = new Vector3(targetPos.x + xPosition, targetPos.y + centerOffset + yPosition, targetPos.z);
         }
         lineRenderer.SetPositions(positions);

@@ -30,10 +30,10 @@ public class TankMovement : MonoBehaviour
 
         // Use slower speed if moving backward
         float adjustedSpeed = moveInput < 0 ? moveSpeed * backwardSpeedFactor : moveSpeed;
+        // The fall speed builds up frame by frame until the controller is grounded.
+        float fallSpeed = characterController.isGrounded ? 0f : moveDirection.y;
         moveDirection = transform.forward * moveInput * adjustedSpeed;
-        // Applied again from zero each frame rather than building up, so the fall speed stays
-        // small.
-        moveDirection.y -= gravity * Time.deltaTime;
+        moveDirection.y = fallSpeed - gravity * Time.deltaTime;
 
         // Apply movement
         characterController.Move(moveDirection * Time.deltaTime);

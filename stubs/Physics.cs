@@ -43,10 +43,13 @@ namespace UnityEngine
 
     public class CharacterController : Collider
     {
+        // Whether the last Move touched the floor.
+        public bool isGrounded { get; private set; }
+
         public void Move(Vector3 motion)
         {
             transform.position += motion;
-            RestOnFloor(transform);
+            isGrounded = RestOnFloor(transform);
         }
     }
 

@@ -96,11 +96,10 @@ public class BedroomTests
         Game.Play("press W", "wait 1.1");
         Assert.False(Active("WASDPrompt"));
         Assert.True(Active("SPACEPrompt"));
-        // Space counts only in the frame a pickable enters the player.
-        Game.Play("move Ball 0 0 0.3", "wait 0.1", "press Space", "wait 1.1");
+        // Space counts in any frame while a pickable is inside the player, and not before.
+        Game.Play("move Ball 0 0 3", "wait 0.1", "press Space", "wait 1.1");
         Assert.True(Active("SPACEPrompt"));
-        Game.Play("press Space", "move Ball 0 0 3", "wait 0.1");
-        Game.Play("move Ball 0 0 0.3", "press Space", "wait 1.1");
+        Game.Play("move Ball 0 0 0.3", "wait 0.1", "press Space", "wait 1.1");
         Assert.False(Active("SPACEPrompt"));
     }
 

@@ -4,6 +4,7 @@ using FMOD.Studio;
 using FMODUnity;
 using TMPro;
 using UnityEngine;
+using UnityEngine.Playables;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
@@ -71,8 +72,10 @@ public class Puzzle1Tests
         Game.Play("wait 3.2", "move Player 0 0 10", "wait 0.1");
         Game.Play("move Player 0 0 -4", "wait 0.1", "press Space");
         Assert.False(Logged("ExitCinematic"));
-        Game.Play("move Player 0 0 10", "wait 0.1", "press Space");
+        Game.Play("move Player 0 0 10", "wait 0.1", "press Space", "press Space");
         Assert.True(Logged("PlayableDirector ExitCinematic: Play"));
+        PlayableDirector exit = Game.Get<PlayableDirector>("ExitCinematic");
+        Assert.Single(Game.Field<Action<PlayableDirector>>(exit, "stopped").GetInvocationList());
         Game.Play("wait 1.9");
         Assert.Equal("BUILD_PUZZLE1", Scene);
         Game.Play("wait 0.2");
@@ -143,6 +146,10 @@ public class Puzzle1Tests
         Game.Load("BUILD_PUZZLE1");
         Material material = Game.Get<AudioToShader>("Visualizer").material;
         LineRenderer line = Game.Get<LineRenderer>("Oscilloscope");
+        // The line is local to the Oscilloscope and starts at its target, the Oscilloscope itself.
+        Transform scope = line.transform;
+        Game.Play("wait 0.02");
+        Assert.Equal(scope.position, scope.TransformPoint(line.GetPosition(0)));
         for (int round = 0; round < 2; round++)
         {
             Assert.All(material.GetFloatArray("_AudioData"), v => Assert.Equal(0, v));
