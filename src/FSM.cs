@@ -13,17 +13,9 @@ public class FSM
 
     public void AddState(EnemyStates name, State state)
     {
-        // A replacement state under a known name gets its fsm link too.
-        if (!_allStates.ContainsKey(name))
-        {
-            _allStates[name] = state;
-            state.fsm = this;
-        }
-        else
-        {
-            _allStates[name] = state;
-            state.fsm = this;
-        }
+        // A state added under a known name replaces the old one, and gets its fsm link too.
+        _allStates[name] = state;
+        state.fsm = this;
     }
 
     public void ChangeState(EnemyStates name)
