@@ -1,6 +1,5 @@
 using UnityEngine;
 using UnityEngine.Playables;
-using UnityEngine.PlayerLoop;
 
 /// <summary>
 /// Fuse puzzle: Action pressed near the fuse marks the puzzle solved and stops the machine.

@@ -454,14 +454,6 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.PlayerLoop
-{
-    // The namespace of the player loop's phases; nothing here calls into it.
-    public struct Initialization
-    {
-    }
-}
-
 namespace AOT
 {
     [AttributeUsage(AttributeTargets.Method)]
