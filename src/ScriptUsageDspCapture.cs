@@ -83,26 +83,24 @@ public class ScriptUsageDspCapture : MonoBehaviour
         desc.userdata = objPtr;
 
         FMOD.ChannelGroup masterCG;
-        coreSystem = FMODUnity.RuntimeManager.CoreSystem;
         if (coreSystem.getMasterChannelGroup(out masterCG) == FMOD.RESULT.OK)
         {
-            coreSystem = FMODUnity.RuntimeManager.CoreSystem;
             if (coreSystem.createDSP(ref desc, out mCaptureDSP) == FMOD.RESULT.OK)
             {
                 // Index 0 puts the capture at the head of the master group's DSP chain.
                 if (masterCG.addDSP(0, mCaptureDSP) != FMOD.RESULT.OK)
                 {
-                    UnityEngine.Debug.LogWarningFormat("FMOD: Unable to add mCaptureDSP to the _master channel group", new object[0]);
+                    UnityEngine.Debug.LogWarningFormat("FMOD: Unable to add mCaptureDSP to the _master channel group");
                 }
             }
             else
             {
-                UnityEngine.Debug.LogWarningFormat("FMOD: Unable to create a DSP: mCaptureDSP", new object[0]);
+                UnityEngine.Debug.LogWarningFormat("FMOD: Unable to create a DSP: mCaptureDSP");
             }
         }
         else
         {
-            UnityEngine.Debug.LogWarningFormat("FMOD: Unable to create a _master channel group: masterCG", new object[0]);
+            UnityEngine.Debug.LogWarningFormat("FMOD: Unable to create a _master channel group: masterCG");
         }
         lineRenderer = GetComponent<LineRenderer>();
         lineRenderer.positionCount = resolution;
