@@ -49,9 +49,9 @@ public class CameraSwitcherMenu : MonoBehaviour
 
         yield return new WaitForSeconds(3f);
         // Runs once, three seconds after cam3 takes over.
-        ChangeBledType();
+        ChangeBlendType();
     }
-    private void ChangeBledType()
+    private void ChangeBlendType()
     {
         // Switches to the other style, whichever one is current.
         if (cinemachineBrain.m_DefaultBlend.m_Style == initialBlendStyle)

@@ -71,15 +71,15 @@ public class Enemy : MonoBehaviour
         Gizmos.DrawWireSphere(transform.position, _viewRadius);
 
         // These lines mark the edges of the view cone by yaw only; pitch and roll are ignored.
-        Vector3 angle01 = GetAngleFromDir(_viewAngle / 2 + transform.eulerAngles.y);
-        Vector3 angle02 = GetAngleFromDir(-_viewAngle / 2 + transform.eulerAngles.y);
+        Vector3 rightEdge = GetDirFromAngle(_viewAngle / 2 + transform.eulerAngles.y);
+        Vector3 leftEdge = GetDirFromAngle(-_viewAngle / 2 + transform.eulerAngles.y);
 
         Gizmos.color = Color.yellow;
-        Gizmos.DrawLine(transform.position, transform.position + angle01.normalized * _viewRadius);
-        Gizmos.DrawLine(transform.position, transform.position + angle02.normalized * _viewRadius);
+        Gizmos.DrawLine(transform.position, transform.position + rightEdge.normalized * _viewRadius);
+        Gizmos.DrawLine(transform.position, transform.position + leftEdge.normalized * _viewRadius);
     }
 
-    private Vector3 GetAngleFromDir(float angleInDegrees)
+    private Vector3 GetDirFromAngle(float angleInDegrees)
     {
         return new Vector3(Mathf.Sin(angleInDegrees * Mathf.Deg2Rad), 0, Mathf.Cos(angleInDegrees * Mathf.Deg2Rad));
     }

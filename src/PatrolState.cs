@@ -6,8 +6,8 @@ using UnityEngine;
 /// </summary>
 public class PatrolState : State
 {
-    public PatrolState(Enemy a, Transform pointA, Transform pointB) {
-        _agent = a;
+    public PatrolState(Enemy enemy, Transform pointA, Transform pointB) {
+        _agent = enemy;
         _pointA = pointA;
         _pointB = pointB;
     }

@@ -14,8 +14,8 @@ public class PlayerSounds : MonoBehaviour
 
     [SerializeField] private Sound_GroundType _soundGroundType;
 
-    private PARAMETER_ID ParamID;
-    private PARAMETER_ID ParamID2;
+    private PARAMETER_ID SurfaceParamID;
+    private PARAMETER_ID GaitParamID;
 
     void Start()
     {
@@ -29,28 +29,28 @@ public class PlayerSounds : MonoBehaviour
        
         // Parameter IDs are set by raw value; they must match the footsteps event's parameters in
         // the FMOD project.
-        ParamID.data1 = 625043280;
-        ParamID.data2 = 177166557;
+        SurfaceParamID.data1 = 625043280;
+        SurfaceParamID.data2 = 177166557;
 
-        ParamID2.data1 = 3659547897;
-        ParamID2.data2 = 119877790;
+        GaitParamID.data1 = 3659547897;
+        GaitParamID.data2 = 119877790;
     }
 
     public void PlayWalkEvent()
     {
         PlayerFootsteps.set3DAttributes(FMODUnity.RuntimeUtils.To3DAttributes(transform.position));
         // Surface value comes from the ground probe; it keeps its last value while airborne.
-        PlayerFootsteps.setParameterByID(ParamID, _soundGroundType.MaterialValue);
+        PlayerFootsteps.setParameterByID(SurfaceParamID, _soundGroundType.MaterialValue);
         // Second parameter selects the gait: 0 for walking, 1 for running.
-        PlayerFootsteps.setParameterByID(ParamID2, 0);
+        PlayerFootsteps.setParameterByID(GaitParamID, 0);
         PlayerFootsteps.start();
     }
     public void PlayRunEvent()
     {
         PlayerFootsteps.set3DAttributes(FMODUnity.RuntimeUtils.To3DAttributes(transform.position));
-        PlayerFootsteps.setParameterByID(ParamID, _soundGroundType.MaterialValue);
+        PlayerFootsteps.setParameterByID(SurfaceParamID, _soundGroundType.MaterialValue);
         // Same as the walk call except this gait value.
-        PlayerFootsteps.setParameterByID(ParamID2, 1);
+        PlayerFootsteps.setParameterByID(GaitParamID, 1);
         PlayerFootsteps.start();
     }
     public void PlayKickEvent()
