@@ -57,7 +57,7 @@ public class InputManager : MonoBehaviour
             // The menu is shown from isGamePaused after the Pause event has run, so it relies on
             // the Pause handlers updating that flag synchronously.
             EventManager.ExecuteEvent(EventType.Pause);
-            VolumeMenu.gameObject.SetActive(isGamePaused);
+            VolumeMenu.SetActive(isGamePaused);
         }
         // Pause is read before this return so Escape still works while paused or during a
         // cinematic.

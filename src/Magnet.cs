@@ -20,7 +20,7 @@ public class Magnet : MonoBehaviour
             }
             else
             {
-                Debug.Log($"Magnet: Spot already occupied.");
+                Debug.Log("Magnet: Spot already occupied.");
             }
         }
     }
@@ -33,7 +33,7 @@ public class Magnet : MonoBehaviour
         // Check again to ensure no conflicts after the delay
         if (currentIron == null)
         {
-            Debug.Log($"Magnet: Moving iron to spot.");
+            Debug.Log("Magnet: Moving iron to spot.");
             MoveIronToSpot(iron);
         }
     }
@@ -44,7 +44,7 @@ public class Magnet : MonoBehaviour
         // Teleport iron to the target spot
         iron.transform.position = targetSpot.position;
         currentIron = iron; // Mark the spot as occupied by this iron
-        Debug.Log($"Magnet: Spot occupied by iron.");
+        Debug.Log("Magnet: Spot occupied by iron.");
     }
 
     void OnTriggerExit(Collider other)
@@ -53,7 +53,7 @@ public class Magnet : MonoBehaviour
         if (other.gameObject == currentIron)
         {
             currentIron = null;
-            Debug.Log($"Magnet: Iron left the spot.");
+            Debug.Log("Magnet: Iron left the spot.");
         }
     }
 }
