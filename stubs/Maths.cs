@@ -314,8 +314,7 @@ namespace UnityEngine
             {
                 return target;
             }
-            target = current + delta;
-            return current + Math.Sign(target - current) * maxDelta;
+            return current + Math.Sign(delta) * maxDelta;
         }
     }
 
