@@ -20,9 +20,9 @@ public static partial class Scenes
         masks.camWithWall = camWall;
         masks.camWithoutWall = camNoWall;
         masks.maskWithWall = -1;
-        masks.maskWithoutWall = ~(1 << 6);
+        masks.maskWithoutWall = ~(1 << WallLayer);
         GameObject wall = Make("Wall", new Vector3(0, 0, -10));
-        wall.layer = 6;
+        wall.layer = WallLayer;
         Box(wall, new Vector3(20, 3, 0.2f), false);
         CamSwitcher switcher = Zone("CamZone", new Vector3(0, 0, -8)).AddComponent<CamSwitcher>();
         Set(switcher, "activeCam", camNoWall);

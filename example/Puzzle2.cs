@@ -9,8 +9,8 @@ public static partial class Scenes
         Player(Managers(), Vector3.zero);
         Floor("Floor", "Wood", Vector3.zero, new Vector3(40, 1, 40));
 
-        Pickable("Cheese", new Vector3(3, 0, -3), 10);
-        Pickable("Poison", new Vector3(6, 0, -3), 11).IsPoison = true;
+        Pickable("Cheese", new Vector3(3, 0, -3), CheeseLayer);
+        Pickable("Poison", new Vector3(6, 0, -3), PoisonLayer).IsPoison = true;
         Pickable("Iron", new Vector3(-3, 0, -3), PickableLayer);
 
         GameObject ratPlate = Zone("RatPlate", new Vector3(6, 0, 4), out Transform ratSpot);
@@ -23,21 +23,21 @@ public static partial class Scenes
         Box(rat, new Vector3(0.3f, 0.3f, 0.6f), false);
         rat.AddComponent<Rigidbody>().isKinematic = true;
         puzzleRat.ratPrefab = rat;
-        puzzleRat.deadRatPrefab = Pickable("DeadRat", Vector3.zero, 12).gameObject;
+        puzzleRat.deadRatPrefab = Pickable("DeadRat", Vector3.zero, DeadRatLayer).gameObject;
         puzzleRat.deadRatPrefab.transform.SetParent(Prefabs());
         puzzleRat.ratEatingSound = Make("RatEatingSound", rats.transform.position, rats.transform);
         puzzleRat.ratEatingSound.SetActive(false);
         puzzleRat.ratSpawnPoint = Make("RatSpawnPoint", new Vector3(10, 0, 7), rats.transform).transform;
         puzzleRat.eatingSpot = Make("EatingSpot", new Vector3(7.5f, 0, 4), rats.transform).transform;
-        puzzleRat.cheeseLayer = 1 << 10;
-        puzzleRat.poisonLayer = 1 << 11;
+        puzzleRat.cheeseLayer = 1 << CheeseLayer;
+        puzzleRat.poisonLayer = 1 << PoisonLayer;
 
         GameObject doorPlate = Zone("DoorPlate", new Vector3(0, 0, 6), out Transform doorSpot);
         GameObject plate = Make("Plate", doorSpot.position, doorPlate.transform);
         PlatePuzzle platePuzzle = plate.AddComponent<PlatePuzzle>();
         platePuzzle.plateAnimator = plate.AddComponent<Animator>();
         platePuzzle.plateObject = plate;
-        platePuzzle.deadRatLayer = 12;
+        platePuzzle.deadRatLayer = DeadRatLayer;
         platePuzzle.puzzleTimeline = Director("PlateTimeline", 2, plate.transform);
         plate.AddComponent<PlateSounds>();
         MagnetDoorPlate magnetDoorPlate = doorPlate.AddComponent<MagnetDoorPlate>();
@@ -58,12 +58,12 @@ public static partial class Scenes
         checker.target2 = Make("Target2", new Vector3(-10, 0, 3));
 
         GameObject wall = Make("Wall", new Vector3(0, -0.5f, 13));
-        wall.layer = 6;
+        wall.layer = WallLayer;
         Box(wall, new Vector3(16, 3, 0.4f), false);
 
         Enemy enemy = Make("Enemy", new Vector3(-3, 0, 16)).AddComponent<Enemy>();
-        Set(enemy, "_playerLayer", (LayerMask)(1 << 3));
-        Set(enemy, "_obstacleLayer", (LayerMask)(1 << 6));
+        Set(enemy, "_playerLayer", (LayerMask)(1 << PlayerLayer));
+        Set(enemy, "_obstacleLayer", (LayerMask)(1 << WallLayer));
         enemy._pointA = Make("PointA", enemy.transform.position).transform;
         enemy._pointB = Make("PointB", new Vector3(3, 0, 16)).transform;
 

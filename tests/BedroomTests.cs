@@ -21,8 +21,6 @@ public class BedroomTests
 
     static bool Active(string name) => Game.Find(name).activeSelf;
 
-    static int Count(string line) => Game.Log.Count(l => l == line);
-
     static string Text(string name) => Game.Get<TMP_Text>(name).text;
 
     static void Near(Vector3 want, Vector3 got)
@@ -154,8 +152,8 @@ public class BedroomTests
         Game.Play("move Player 3 0 -5", "wait 0.1", "move Player 0 0 5");
         Game.Play("wait 0.1", "move Player 0 0 0", "wait 0.1");
         Game.Play("move Player 3 0 -5", "wait 0.1");
-        Assert.Equal(0, Count("PlayableDirector IntroCinematic: Play"));
-        Assert.Equal(1, Count("PlayableDirector CreepyCinematic: Play"));
+        Assert.Equal(0, Game.Count("PlayableDirector IntroCinematic: Play"));
+        Assert.Equal(1, Game.Count("PlayableDirector CreepyCinematic: Play"));
         Game.Play("call Player SetOnCinematic", "down Tab", "wait 0.1");
         Assert.False(feedback.isHearing);
         Game.Play("up Tab", "wait 0.1", "call Player SetOffCinematic");
@@ -168,12 +166,12 @@ public class BedroomTests
     {
         const string tryOpen = "Animator Cabinet: SetTrigger TryOpen";
         Game.Play("wait 3", "move Player -6 0 4", "wait 0.1", "press Space");
-        Assert.Equal(1, Count(tryOpen));
+        Assert.Equal(1, Game.Count(tryOpen));
         Game.Play("move Ball -6 0 3.5", "wait 0.5", "press Space");
         Assert.True(Game.Get<PickUp>("Player").isHoldingObject);
         Game.Play("press Space");
         Assert.False(Game.Get<PickUp>("Player").isHoldingObject);
-        Assert.Equal(1, Count(tryOpen));
+        Assert.Equal(1, Game.Count(tryOpen));
         Game.Play("call Cabinet PlaySmallCabinetSound", "call Cabinet PlayTryOpenDoor");
         string at = " at (-6.00, 0.00, 6.00)";
         Assert.Contains("FMOD: PlayOneShot event:/OpenSmallCabinet" + at, Game.Log);
@@ -194,7 +192,7 @@ public class BedroomTests
         Assert.Equal(distance, dof.focusDistance.value, 3);
         Assert.Equal(2, dof.aperture.value);
         Assert.Equal(120, dof.focalLength.value);
-        Assert.Equal(~(1 << 6), main.cullingMask);
+        Assert.Equal(~(1 << Scenes.WallLayer), main.cullingMask);
         Game.Play("move Player 0 0 0", "wait 0.1");
         Assert.Equal(0, noWall.Priority);
         Assert.Equal(5, dof.aperture.value);
@@ -216,7 +214,7 @@ public class BedroomTests
         Assert.Contains("playing at (15.00, 0.00, 0.00)", Steps());
         Game.Play("call Player PlayRunEvent");
         Assert.EndsWith(surface + 3 + gait + 1, Steps());
-        Assert.Equal(3, Count("FMOD: start event:/PlayerFootsteps"));
+        Assert.Equal(3, Game.Count("FMOD: start event:/PlayerFootsteps"));
         Game.Play("call Bookshelf PlayBookshelfSound");
         string line = "FMOD: PlayOneShot event:/MovingFurniture at (-8.00, 0.00, 8.00)";
         Assert.Contains(line, Game.Log);

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -44,17 +43,9 @@ public static class Game
 
     public static T Get<T>(string name) => Find(name).GetComponent<T>();
 
+    // How many log lines are exactly this.
+    public static int Count(string line) => Log.Count(l => l == line);
+
     // Reads a field the inspector shows, public or not.
-    public static T Field<T>(object target, string name)
-    {
-        for (Type t = target.GetType(); t != null; t = t.BaseType)
-        {
-            FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
-            if (f != null)
-            {
-                return (T)f.GetValue(target);
-            }
-        }
-        throw new MissingFieldException(target.GetType().Name, name);
-    }
+    public static T Field<T>(object target, string name) => (T)Scenes.InspectorField(target, name).GetValue(target);
 }

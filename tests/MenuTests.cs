@@ -88,7 +88,7 @@ public class MenuTests
         Game.Load("Bedroom");
         Vector3 start = Game.Find("Ball").transform.position;
         Game.Play("wait 3.2", "move Ball 9 0 9", "press R", "wait 0.02");
-        Assert.Equal(1, Game.Log.Count(l => l == "Loaded scene Bedroom"));
+        Assert.Equal(1, Game.Count("Loaded scene Bedroom"));
         Assert.Equal(start, Game.Find("Ball").transform.position);
         Assert.Single(EventManager._events[EventType.Restart].GetInvocationList());
     }

@@ -183,7 +183,7 @@ public class Puzzle1Tests
         {
             Game.Log.Clear();
             Game.Play("wait 5");
-            Assert.Equal(2, Game.Log.Count(l => l == sound));
+            Assert.Equal(2, Game.Count(sound));
             Assert.Equal(0, Mathf.DeltaAngle(burst * 60, gear.eulerAngles.y), 2);
         }
 

@@ -23,11 +23,6 @@ public class Puzzle2Tests
         Game.Play(Move(x, z - 0.9f), "press Space", "wait 1");
     }
 
-    static int Count(string line)
-    {
-        return Game.Log.Count(l => l == line);
-    }
-
     static void Near(Vector3 expected, Vector3 actual)
     {
         Assert.True(Vector3.Distance(expected, actual) < 0.15f, $"{actual} is not near {expected}");
@@ -86,9 +81,9 @@ public class Puzzle2Tests
         Carry("Box1", -8, 3);
         Carry("Box2", -10, 3);
         Game.Play("wait 1");
-        Assert.Equal(1, Count("done"));
+        Assert.Equal(1, Game.Count("done"));
         Assert.Equal(x + 8, gate.position.x, 3);
-        Assert.Equal(2, Count("Animator Gate: SetTrigger Moving"));
+        Assert.Equal(2, Game.Count("Animator Gate: SetTrigger Moving"));
         NoExceptions();
     }
 
@@ -170,7 +165,7 @@ public class Puzzle2Tests
         Carry("Poison", 6, 4);
         Game.Play("wait 1");
         Assert.Single(Host.Objects, o => o.name == "DeadRat(Clone)");
-        Assert.Equal(1, Count("FMOD: PlayOneShot event:/RatDie at (9.00, 0.00, 4.00)"));
+        Assert.Equal(1, Game.Count("FMOD: PlayOneShot event:/RatDie at (9.00, 0.00, 4.00)"));
         Assert.False(Game.Find("RatEatingSound").activeSelf);
     }
 }
